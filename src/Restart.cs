@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+/// <summary>
+/// Returns to the Start scene. Time is unfrozen first, because timeScale persists across scene
+/// loads.
+/// </summary>
+public class Restart : MonoBehaviour
+{
+    public Button pauseButton;
+    public Button playButton;
+    public Button restartButton;
+    void Start()
+    {
+        // The listener is attached to playButton, not restartButton.
+        Button btn = playButton.GetComponent<Button>();
+        btn.onClick.AddListener(TaskOnClick);
+    }
+
+    void TaskOnClick()
+    {
+        Time.timeScale = 1.0f;
+        pauseButton.gameObject.GetComponent<Image>().enabled = true;
+        playButton.gameObject.GetComponent<Image>().enabled = false;
+        restartButton.gameObject.GetComponent<Image>().enabled = false;
+        Scene scene = SceneManager.GetActiveScene();
+        SceneManager.LoadScene("Start");
+    }
+}
