@@ -12,8 +12,7 @@ public class Restart : MonoBehaviour
     public Button restartButton;
     void Start()
     {
-        // The listener is attached to playButton, not restartButton.
-        Button btn = playButton.GetComponent<Button>();
+        Button btn = restartButton.GetComponent<Button>();
         btn.onClick.AddListener(TaskOnClick);
     }
 
