@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -66,6 +67,16 @@ sealed class Level
 
 static class Host
 {
+    /// <summary>Compares two floats to four places.</summary>
+    public static readonly IEqualityComparer<(float, float)> Close = new Near();
+
+    sealed class Near : IEqualityComparer<(float, float)>
+    {
+        public bool Equals((float, float) a, (float, float) b) => Math.Abs(a.Item1 - b.Item1) < 1e-4 && Math.Abs(a.Item2 - b.Item2) < 1e-4;
+
+        public int GetHashCode((float, float) value) => 0;
+    }
+
     public static GameObject Make(string name, string tag = "Untagged") => new GameObject(name) { tag = tag };
 
     public static GameObject With<T>(this GameObject gameObject, Action<T> set = null) where T : Component, new()
@@ -94,12 +105,24 @@ static class Host
         }
     }
 
-    /// <summary>Presses the left button with the mouse on world point at, for one frame.</summary>
-    public static void Click(Vector2 at)
+    /// <summary>Puts the mouse on world point at, for the main camera at its default size.</summary>
+    public static void Mouse(Vector2 at)
     {
         Vector3 camera = Camera.main.transform.position;
         Input.mousePosition = new Vector3(640 + (at.x - camera.x) * 72, 360 + (at.y - camera.y) * 72, 0);
+    }
+
+    /// <summary>Presses the left button with the mouse on world point at, for one frame.</summary>
+    public static void Click(Vector2 at)
+    {
+        Mouse(at);
         Input.PressMouseButton(0);
         Engine.Frame();
+    }
+
+    public static GameObject At(this GameObject gameObject, float x, float y)
+    {
+        gameObject.transform.position = new Vector3(x, y, 0);
+        return gameObject;
     }
 }

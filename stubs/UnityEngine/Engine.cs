@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class Engine
     {
         const double FixedStep = 0.02;
-        const double Epsilon = 1e-9;
+        const double Epsilon = 1e-6;
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
