@@ -67,8 +67,8 @@ static class Program
         shoot.wrong = new GameObject("Miss").AddComponent<AudioSource>();
         Sprite("AimArrow").AddComponent<ArrowSpin>().Rabbit = player;
 
-        // The spawner turns itself off once no enemy is left with its index on the last wave, so the
-        // last wave of the list is where the level's waves end.
+        // SpawnEnemy turns itself off when no enemy is left and its index is on the last wave, before
+        // that wave spawns, so the wave is listed twice for the first one to play.
         var spawnPoint = new GameObject("SpawnPoint").transform;
         spawnPoint.position = new Vector3(24, 0, 0);
         var wave = new SpawnEnemy.Wave { loc = spawnPoint, num = 4, rate = 2, enemy = enemy.GetComponent<Rigidbody2D>() };
