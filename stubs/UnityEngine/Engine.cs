@@ -87,6 +87,8 @@ namespace UnityEngine
                 sceneName = sceneToLoad;
                 sceneToLoad = null;
             }
+            invokes.RemoveAll(c => c.owner.destroyed);
+            routines.RemoveAll(r => r.owner.destroyed);
             Input.EndFrame();
         }
 
@@ -134,7 +136,7 @@ namespace UnityEngine
         internal static void Awaken(GameObject gameObject)
         {
             foreach (var behaviour in gameObject.GetComponents<MonoBehaviour>())
-                if (!behaviour.awoken && !behaviour.destroyed)
+                if (!behaviour.awoken)
                     Wake(behaviour);
             foreach (var child in gameObject.transform.children.ToArray())
                 if (child.gameObject.activeSelf)
@@ -144,7 +146,7 @@ namespace UnityEngine
         /// <summary>Starts the behaviour if it has not started, then sends message.</summary>
         static void Tick(MonoBehaviour behaviour, string message)
         {
-            if (!behaviour.awoken || !behaviour.enabled || behaviour.destroyed || !behaviour.gameObject.activeInHierarchy)
+            if (!behaviour.awoken || !behaviour.enabled || !behaviour.gameObject.activeInHierarchy)
                 return;
             if (!behaviour.started)
             {
@@ -208,7 +210,7 @@ namespace UnityEngine
 
         static void Broadcast(GameObject target, string message, object argument)
         {
-            if (target.activeInHierarchy && !target.destroyed)
+            if (target.activeInHierarchy)
                 foreach (var behaviour in target.GetComponents<MonoBehaviour>())
                     if (behaviour.awoken)
                         Send(behaviour, message, argument);
@@ -228,8 +230,6 @@ namespace UnityEngine
             }
             else if (target is Component component)
                 component.gameObject.components.Remove(component);
-            invokes.RemoveAll(c => c.owner.destroyed);
-            routines.RemoveAll(r => r.owner.destroyed);
         }
 
         /// <summary>
