@@ -34,16 +34,17 @@ public class EnemyTests
         var enemy = Host.Make("Enemy2", "Enemy").At(6, 3).With<Animator>().With<Enemy_Type2_Script>(e => (e.itself, e.coin) = (e.gameObject, Engine.Prefab(Host.Make("Coin"))));
         var animator = enemy.GetComponent<Animator>();
         var changes = new List<(int, float, float)>();
-        for (int i = 1; i <= 220; i++)
+        // At 60 frames a second the first Update comes before any physics step has set x and y.
+        for (int i = 1; i <= 260; i++)
         {
             int state = animator.GetInteger("State");
-            Engine.Frame(0.02f);
+            Engine.Frame();
             if (animator.GetInteger("State") != state)
-                changes.Add((animator.GetInteger("State"), i * 0.02f, enemy.transform.position.magnitude));
+                changes.Add((animator.GetInteger("State"), i / 60f, enemy.transform.position.magnitude));
         }
         Assert.Equal(new[] { 1, 2, 3, 4 }, changes.Take(4).Select(c => c.Item1));
         // Each state schedules its exit in the first Update after it begins.
-        Assert.Equal((1.02f, 2.44f), (changes[0].Item2, changes[1].Item2), Host.Close);
+        Assert.Equal((1.0167f, 2.4333f), (changes[0].Item2, changes[1].Item2), Host.Close);
         Assert.InRange(changes[1].Item3, 4, 5);
         Assert.InRange(changes[2].Item3, 0, 2);
         enemy.AddComponent<CircleCollider2D>();

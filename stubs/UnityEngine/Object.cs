@@ -162,7 +162,20 @@ namespace UnityEngine
         public Vector3 position
         {
             get => parentTransform is null ? localPosition : parentTransform.position + localPosition;
-            set => localPosition = parentTransform is null ? value : value - parentTransform.position;
+            set
+            {
+                if (Finite(value))
+                    localPosition = parentTransform is null ? value : value - parentTransform.position;
+            }
+        }
+
+        /// <summary>A position with a part that is not a finite number is refused, with an error.</summary>
+        bool Finite(Vector3 value)
+        {
+            if (float.IsFinite(value.x) && float.IsFinite(value.y) && float.IsFinite(value.z))
+                return true;
+            Debug.Log($"transform.position assign attempt for '{gameObject.name}' is not valid");
+            return false;
         }
 
         /// <summary>Setting it keeps the world position.</summary>
@@ -187,7 +200,7 @@ namespace UnityEngine
         /// <summary>Moves in the object's own space: turned by its rotation, not scaled.</summary>
         public void Translate(Vector3 translation)
         {
-            localPosition += rotation * translation;
+            position += rotation * translation;
         }
 
         public void Translate(float x, float y, float z)
