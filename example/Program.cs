@@ -67,12 +67,10 @@ static class Program
         shoot.wrong = new GameObject("Miss").AddComponent<AudioSource>();
         Sprite("AimArrow").AddComponent<ArrowSpin>().Rabbit = player;
 
-        // SpawnEnemy turns itself off when no enemy is left and its index is on the last wave, before
-        // that wave spawns, so the wave is listed twice for the first one to play.
         var spawnPoint = new GameObject("SpawnPoint").transform;
         spawnPoint.position = new Vector3(24, 0, 0);
         var wave = new SpawnEnemy.Wave { loc = spawnPoint, num = 4, rate = 2, enemy = enemy.GetComponent<Rigidbody2D>() };
-        new GameObject("EnemySpawnManager").AddComponent<SpawnEnemy>().waves = new[] { wave, wave };
+        new GameObject("EnemySpawnManager").AddComponent<SpawnEnemy>().waves = new[] { wave };
 
         Input.HoldKey(KeyCode.D);
         bool wasOnBeat = false;

@@ -37,13 +37,9 @@ public class SpawnEnemy : MonoBehaviour
         // The 4 second timer starts when the coroutine starts, not when it ends, so a long wave
         // can still be spawning when the timer runs out.
         if(timeTillNextWave <= 0){
-            if(ss != SpawnState.Spawning){
+            if(ss != SpawnState.Spawning && nextwave < waves.Length){
                 StartCoroutine(SpawnWave(waves[nextwave]));
-                // The index stops at the last wave, so that wave is repeated each time the timer
-                // runs out.
-                if(nextwave < waves.Length - 1){
-                    nextwave +=1;
-                }
+                nextwave +=1;
                 timeTillNextWave = 4f;
             }
 
@@ -52,10 +48,10 @@ public class SpawnEnemy : MonoBehaviour
             timeTillNextWave -= Time.deltaTime;
 
         }
-        // The spawner turns itself off when no enemies are left and the index is on the last wave.
+        // The spawner turns itself off when no enemies are left and the last wave has been spawned.
         // With zero enemies at any other point, the state goes to Waiting.
         if(GameObject.FindGameObjectsWithTag("Enemy") .Length == 0){
-            if(nextwave == waves.Length - 1){
+            if(nextwave == waves.Length){
                     gameObject.SetActive(false);
                 }
             ss = SpawnState.Waiting;
