@@ -40,10 +40,10 @@ public class Enemy_Type2_Script : MonoBehaviour
                     Invoke("changeStates", 1f);
                 }
                 // (-x, -y) points from this enemy to the player, so Idle drifts toward the player
-                // at 2 units/s.
+                // at 2 units/s, in world space whatever the rotation left by Charging.
                 Vector2 movement = new Vector2(-x,-y);
                 movement /= movement.magnitude;
-                transform.Translate(movement * Time.deltaTime * 2);
+                transform.position += (Vector3)(movement * Time.deltaTime * 2);
                 break;
             case States.Charging:
                 if (!changing)
@@ -86,16 +86,17 @@ public class Enemy_Type2_Script : MonoBehaviour
                     changing = true;
                     Invoke("changeStates", 0.5f);
                 }
-                // rotation.z is the quaternion component, in -1..1. It rounds to non-zero only
-                // beyond ±0.5.
-                var value = Mathf.RoundToInt(itself.transform.rotation.z);
+                // The z rotation in degrees, -180..180, eased back to 0 at 360 degrees/s, so any
+                // launch angle is undone within the 0.5 s of Recoil.
+                var angle = 2 * 57.29578f * Mathf.Atan(itself.transform.rotation.z / itself.transform.rotation.w);
+                var value = Mathf.RoundToInt(angle);
                 
                 if(value>0)
                 {
-                    itself.transform.rotation = Quaternion.Euler(0, 0, itself.transform.rotation.z - 0.0001f);
+                    itself.transform.rotation = Quaternion.Euler(0, 0, Mathf.Clamp(angle - 360 * Time.deltaTime, 0, 180));
                 }else if(value<0)
                 {
-                    itself.transform.rotation = Quaternion.Euler(0, 0, itself.transform.rotation.z + 0.0001f);
+                    itself.transform.rotation = Quaternion.Euler(0, 0, Mathf.Clamp(angle + 360 * Time.deltaTime, -180, 0));
                 }
                 break;
         }

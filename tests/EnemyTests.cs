@@ -33,20 +33,26 @@ public class EnemyTests
         var level = new Level();
         var enemy = Host.Make("Enemy2", "Enemy").At(6, 3).With<Animator>().With<Enemy_Type2_Script>(e => (e.itself, e.coin) = (e.gameObject, Engine.Prefab(Host.Make("Coin"))));
         var animator = enemy.GetComponent<Animator>();
-        var changes = new List<(int, float, float)>();
+        var changes = new List<(int, float, float, float)>();
+        float recoilTurn = 0;
         // At 60 frames a second the first Update comes before any physics step has set x and y.
         for (int i = 1; i <= 260; i++)
         {
             int state = animator.GetInteger("State");
             Engine.Frame();
+            if (state == 3 && recoilTurn == 0)
+                recoilTurn = enemy.transform.rotation.z;
             if (animator.GetInteger("State") != state)
-                changes.Add((animator.GetInteger("State"), i / 60f, enemy.transform.position.magnitude));
+                changes.Add((animator.GetInteger("State"), i / 60f, enemy.transform.position.magnitude, enemy.transform.rotation.z));
         }
         Assert.Equal(new[] { 1, 2, 3, 4 }, changes.Take(4).Select(c => c.Item1));
         // Each state schedules its exit in the first Update after it begins.
         Assert.Equal((1.0167f, 2.4333f), (changes[0].Item2, changes[1].Item2), Host.Close);
         Assert.InRange(changes[1].Item3, 4, 5);
         Assert.InRange(changes[2].Item3, 0, 2);
+        // Recoil turns the launch angle of -63.4 degrees back by 6 degrees a frame, to 0 by its end.
+        Assert.Equal(Mathf.Sin(-57.4f * Mathf.PI / 360), recoilTurn, 3);
+        Assert.Equal(0f, changes[3].Item4);
         enemy.AddComponent<CircleCollider2D>();
         Bullet(enemy);
         Engine.Frame(0.02f);
