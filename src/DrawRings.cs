@@ -12,9 +12,12 @@ public class DrawRings : MonoBehaviour
         circle = GetComponent<LineRenderer>();
         circle.positionCount = 360;
         radius = 8;
-        GradientAlphaKey[] alphaKeys = circle.colorGradient.alphaKeys;
+        Gradient gradient = circle.colorGradient;
+        GradientAlphaKey[] alphaKeys = gradient.alphaKeys;
         alphaKeys[0].alpha = 0;
         alphaKeys[1].alpha = 0;
+        gradient.alphaKeys = alphaKeys;
+        circle.colorGradient = gradient;
     }
 
     void FixedUpdate()

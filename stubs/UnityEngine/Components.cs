@@ -116,10 +116,10 @@ namespace UnityEngine
 
     public class Gradient
     {
-        readonly GradientAlphaKey[] keys = { new GradientAlphaKey { alpha = 1 }, new GradientAlphaKey { alpha = 1 } };
+        GradientAlphaKey[] keys = { new GradientAlphaKey { alpha = 1 }, new GradientAlphaKey { alpha = 1 } };
 
-        /// <summary>A copy of the two keys.</summary>
-        public GradientAlphaKey[] alphaKeys => (GradientAlphaKey[])keys.Clone();
+        /// <summary>A copy of the two keys; setting it keeps a copy of the given keys.</summary>
+        public GradientAlphaKey[] alphaKeys { get => (GradientAlphaKey[])keys.Clone(); set => keys = (GradientAlphaKey[])value.Clone(); }
     }
 
     public struct GradientAlphaKey
