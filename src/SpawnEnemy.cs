@@ -20,7 +20,7 @@ public class SpawnEnemy : MonoBehaviour
         [Tooltip("enemy spawned in one sec")]
         public float rate;
         public Rigidbody2D enemy;
-        public Rigidbody2D alt_enemý;
+        public Rigidbody2D alt_enemy;
     }
     public Wave[] waves;
     private float timeTillNextWave;
@@ -61,16 +61,13 @@ public class SpawnEnemy : MonoBehaviour
     IEnumerator SpawnWave(Wave thiswave){
         ss = SpawnState.Spawning;
         for(int i = 0; i < thiswave.num; i++){
-            Rigidbody2D clone = thiswave.enemy;
-            Rigidbody2D alt_clone = thiswave.alt_enemý;
-            
             // The spawn position is randomized by up to ±3 on x and ±9 on y around the spawn
             // location.
-            Instantiate(clone, (Vector2)thiswave.loc.position + new Vector2(Random.Range(-3.0f, 3.0f), Random.Range(-9f, 9.0f)), Quaternion.identity);
+            Instantiate(thiswave.enemy, (Vector2)thiswave.loc.position + new Vector2(Random.Range(-3.0f, 3.0f), Random.Range(-9f, 9.0f)), Quaternion.identity);
             // Alternate enemies come with the first alt_num main enemies, and only when an
             // alternate prefab is set.
-            if(i < thiswave.alt_num && alt_clone != null){
-                Instantiate(alt_clone, (Vector2)thiswave.alt_loc.position+ new Vector2(Random.Range(-3.0f, 3.0f), Random.Range(-9.0f, 9.0f)), Quaternion.identity);
+            if(i < thiswave.alt_num && thiswave.alt_enemy != null){
+                Instantiate(thiswave.alt_enemy, (Vector2)thiswave.alt_loc.position+ new Vector2(Random.Range(-3.0f, 3.0f), Random.Range(-9.0f, 9.0f)), Quaternion.identity);
             }
             // The delay is 1/rate seconds, so a rate of 2 waits 0.5 seconds.
             yield return new WaitForSeconds(1/thiswave.rate);    

@@ -86,7 +86,7 @@ public class EnemyTests
         var level = new Level();
         var loc = Host.Make("Loc").At(20, 0).transform;
         Rigidbody2D Enemy(string name) => Engine.Prefab(Host.Make(name, "Enemy").With<Rigidbody2D>()).GetComponent<Rigidbody2D>();
-        var wave = new SpawnEnemy.Wave { loc = loc, alt_loc = loc, num = 2, alt_num = 1, rate = 10, enemy = Enemy("Grunt"), alt_enemý = Enemy("Alt") };
+        var wave = new SpawnEnemy.Wave { loc = loc, alt_loc = loc, num = 2, alt_num = 1, rate = 10, enemy = Enemy("Grunt"), alt_enemy = Enemy("Alt") };
         var spawner = Host.Make("EnemySpawnManager").AddComponent<SpawnEnemy>();
         spawner.waves = new[] { wave, wave };
         var music = Host.Make("AudioManager").With<AudioSource>().With<AudioSource>().With<AudioSource>().With<BackgroundMusic>().GetComponents<AudioSource>();
