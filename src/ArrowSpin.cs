@@ -25,15 +25,15 @@ public class ArrowSpin : MonoBehaviour
     void Update()
     {
         transform.position = new Vector2(newX, newY);
-        // 57.29578 turns radians into degrees. Adding 180 when x < 0 moves the atan result into
-        // the left half. When x or y is exactly 0, no branch runs and the rotation is kept.
+        // Adding 180 when x < 0 moves the atan result into the left half. When x or y is exactly 0,
+        // no branch runs and the rotation is kept.
         if(x>0&y>0)
-            transform.rotation = Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan(y / x));
+            transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan(y / x));
         else if (x > 0 & y < 0)
-            transform.rotation = Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan(y / x));
+            transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan(y / x));
         else if (x < 0 & y > 0)
-            transform.rotation = Quaternion.Euler(0, 0, 180+57.29578f * Mathf.Atan(y / x));
+            transform.rotation = Quaternion.Euler(0, 0, 180+Mathf.Rad2Deg * Mathf.Atan(y / x));
         else if (x < 0 & y < 0)
-            transform.rotation = Quaternion.Euler(0, 0, 180+57.29578f * Mathf.Atan(y / x));
+            transform.rotation = Quaternion.Euler(0, 0, 180+Mathf.Rad2Deg * Mathf.Atan(y / x));
     }
 }

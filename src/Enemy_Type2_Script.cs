@@ -55,19 +55,19 @@ public class Enemy_Type2_Script : MonoBehaviour
                 // along. When x or y is exactly 0, no branch runs and the rotation is kept.
                 if (x > 0 & y > 0)
                 {
-                    itself.transform.rotation = Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan(y / x)-90);
+                    itself.transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan(y / x)-90);
                 }
                 else if (x > 0 & y < 0)
                 {
-                    itself.transform.rotation = Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan(y / x) - 90);
+                    itself.transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan(y / x) - 90);
                 }
                 else if (x < 0 & y > 0)
                 {
-                    itself.transform.rotation = Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan(y / x) + 90);
+                    itself.transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan(y / x) + 90);
                 }
                 else if (x < 0 & y < 0)
                 {
-                    itself.transform.rotation = Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan(y / x) + 90);
+                    itself.transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan(y / x) + 90);
                 }
                 break;
             case States.Launch:
@@ -88,7 +88,7 @@ public class Enemy_Type2_Script : MonoBehaviour
                 }
                 // The z rotation in degrees, -180..180, eased back to 0 at 360 degrees/s, so any
                 // launch angle is undone within the 0.5 s of Recoil.
-                var angle = 2 * 57.29578f * Mathf.Atan(itself.transform.rotation.z / itself.transform.rotation.w);
+                var angle = 2 * Mathf.Rad2Deg * Mathf.Atan(itself.transform.rotation.z / itself.transform.rotation.w);
                 var value = Mathf.RoundToInt(angle);
                 
                 if(value>0)
