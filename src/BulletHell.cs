@@ -94,7 +94,7 @@ public class BulletHell : MonoBehaviour
             else
                 spin -= temp.speed_change;
 
-            Rigidbody2D clone = Instantiate(temp.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle)) as Rigidbody2D;
+            Rigidbody2D clone = Instantiate(temp.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle));
             // Degrees to radians. cos/sin already give unit length.
             float radian = (angle / 360f) * 2 * Mathf.PI;
             Vector2 dir = new Vector2(Mathf.Cos(radian), Mathf.Sin(radian));
@@ -103,7 +103,7 @@ public class BulletHell : MonoBehaviour
             if (mir)
             {
                 // Mirror adds a second bullet fired the opposite way.
-                Rigidbody2D animate = Instantiate(temp.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle)) as Rigidbody2D;
+                Rigidbody2D animate = Instantiate(temp.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle));
                 animate.AddForce(-dir * temp.bullet_speed);
             }
             // Example: a fire_rate of 20 waits 0.05 s between bullets.

@@ -24,9 +24,9 @@ public class DrawRings : MonoBehaviour
     {
         Color temp;
         temp = new Color();
-        temp.r = (float)(0.4);
-        temp.g = (float)(0.8);
-        temp.b = (float)(1);
+        temp.r = 0.4f;
+        temp.g = 0.8f;
+        temp.b = 1f;
         // Alpha is 0 at maxRadius and 1 at minRadius. Example: a radius of 5.075 gives 0.5.
         temp.a = 1 - (radius - minRadius) / (maxRadius - minRadius);
         circle.startColor = temp;
@@ -44,7 +44,7 @@ public class DrawRings : MonoBehaviour
         for (int i=0; i<360; i++)
         {
             // One point per degree. Using sin for x starts at the top and runs clockwise.
-            float rad = ((float)(i) / (float)(360)) * 2 * Mathf.PI; //i/360 * 2 * PI
+            float rad = ((float)i / 360) * 2 * Mathf.PI; //i/360 * 2 * PI
             positions[i] = new Vector3(Mathf.Sin(rad) * radius, Mathf.Cos(rad) * radius, 0); // sin(2pi/360*i) * radius, cos(2pi/360 *i) * radius
         }
         circle.SetPositions(positions);

@@ -61,10 +61,10 @@ public class PlayerStatus : MonoBehaviour
         previouslv = 1;
         for (int i = 0; i < 3; i++)
         {
-            GameObject hp = (GameObject)Instantiate(Health,transform);
+            GameObject hp = Instantiate(Health,transform);
             hp.transform.Translate(i*60,0,0);
         }
-        GameObject coin = (GameObject)Instantiate(Coin, transform);
+        GameObject coin = Instantiate(Coin, transform);
         coin.transform.Translate(0,-75,0);
         _combo = ComboUI.GetComponent<Text>();
         _text = CoinNumber.GetComponent<Text>();
@@ -84,13 +84,13 @@ public class PlayerStatus : MonoBehaviour
         {
             // Assumes at least one "Health" object exists; an empty array would throw here. The
             // placement also relies on the find order matching screen order.
-            GameObject hp = (GameObject)Instantiate(Health, AllHealthObjects[AllHealthObjects.Length - 1].transform.position + new Vector3(60, 0, 0), Quaternion.identity);
+            GameObject hp = Instantiate(Health, AllHealthObjects[AllHealthObjects.Length - 1].transform.position + new Vector3(60, 0, 0), Quaternion.identity);
             hp.transform.parent = transform;
             Debug.Log("using full health");
         }
         else
         {
-            GameObject hp = (GameObject)Instantiate(Health, GameObject.FindWithTag("HalfHealth").transform.position, Quaternion.identity);
+            GameObject hp = Instantiate(Health, GameObject.FindWithTag("HalfHealth").transform.position, Quaternion.identity);
             
             GameObject.FindWithTag("HalfHealth").transform.Translate(60, 0, 0);
             hp.transform.parent = transform;

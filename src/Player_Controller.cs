@@ -164,7 +164,7 @@ public class Player_Controller : MonoBehaviour
         if (GameObject.FindWithTag("HalfHealth") == null)   // if there isn't any half health
         {
             GameObject[] AllHealthObjects = GameObject.FindGameObjectsWithTag("Health");
-            GameObject hp = (GameObject)Instantiate(halfHealth, GameObject.Find("PlayerStatus").transform);
+            GameObject hp = Instantiate(halfHealth, GameObject.Find("PlayerStatus").transform);
             hp.transform.position = AllHealthObjects[AllHealthObjects.Length - 1].transform.position;
             Destroy(AllHealthObjects[AllHealthObjects.Length - 1]);
         }

@@ -211,7 +211,7 @@ public class Shoot : MonoBehaviour
     {
         // Example with n = 0.667 and t = 1.40: t % n is about 0.066, which is ≤ 0.14, so this is
         // on the beat. The first test covers the window just before the next beat.
-        return n-t%n<=crotchet||t%n <=crotchet ? true : false;
+        return n-t%n<=crotchet||t%n <=crotchet;
     }
     
     // Load the animation back to normal
