@@ -9,7 +9,7 @@ public class GuitaxeInfo : MonoBehaviour
     public GameObject grayButton;
     private Text _text;
     PlayerStatus reference;
-    private int b = 175;
+    private int xOffset = 175;
     private void Start()
     {
         _text = instruction.GetComponent<Text>();
@@ -34,9 +34,9 @@ public class GuitaxeInfo : MonoBehaviour
 
     void DetectMousePos()
     {
-        // Hover box in raw screen pixels, x 435 to 545 and y 280 to 400 with b = 175. It is not
-        // scaled with resolution.
-        if (Input.mousePosition.x > 260 + b & Input.mousePosition.x < 370 + b & Input.mousePosition.y > 280 & Input.mousePosition.y < 400)
+        // Hover box in raw screen pixels, x 435 to 545 and y 280 to 400 with xOffset = 175. It is
+        // not scaled with resolution.
+        if (Input.mousePosition.x > 260 + xOffset & Input.mousePosition.x < 370 + xOffset & Input.mousePosition.y > 280 & Input.mousePosition.y < 400)
         {
             _text.text = "The guitaxe allows you to shoot nodes two times faster. Click the button to purchase.";
         }

@@ -9,7 +9,7 @@ public class HPInfo : MonoBehaviour
     public GameObject grayButton;
     private Text _text;
     PlayerStatus reference;
-    private int b = 175;
+    private int xOffset = 175;
     void Start()
     {
         _text = instruction.GetComponent<Text>();
@@ -34,7 +34,7 @@ public class HPInfo : MonoBehaviour
     void DetectMousePos()
     {
         // Hover box x 275 to 395, y 280 to 400. The same pixels as ShieldInfo's box.
-        if(Input.mousePosition.x > 100 + b & Input.mousePosition.x < b + 220 & Input.mousePosition.y > 280 & Input.mousePosition.y < 400)
+        if(Input.mousePosition.x > 100 + xOffset & Input.mousePosition.x < xOffset + 220 & Input.mousePosition.y > 280 & Input.mousePosition.y < 400)
         {
             _text.text = "Restore one health. Simple as that. Click the button to purchase.(you don't have a limit on health)";
         }

@@ -9,7 +9,7 @@ public class ShieldInfo : MonoBehaviour
     public GameObject grayButton;
     private Text _text;
     PlayerStatus reference;
-    private int b = 175;
+    private int xOffset = 175;
     void Start()
     {
         _text = instruction.GetComponent<Text>();
@@ -36,7 +36,7 @@ public class ShieldInfo : MonoBehaviour
     {
         // Hover box x 275 to 395, y 280 to 400. It overlaps HPInfo's box, so whichever script
         // updates last sets the text.
-        if (Input.mousePosition.x > 100 + b & Input.mousePosition.x < 220 + b & Input.mousePosition.y > 280 & Input.mousePosition.y < 400)
+        if (Input.mousePosition.x > 100 + xOffset & Input.mousePosition.x < 220 + xOffset & Input.mousePosition.y > 280 & Input.mousePosition.y < 400)
         {
             _text.text = "A magical shield that will charge up after ten successful nodes will surely help you survive. Click the button to purchase.";
         }
