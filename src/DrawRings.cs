@@ -11,7 +11,7 @@ public class DrawRings : MonoBehaviour
     {
         circle = GetComponent<LineRenderer>();
         circle.positionCount = 360;
-        radius = 8;
+        radius = maxRadius;
         Gradient gradient = circle.colorGradient;
         GradientAlphaKey[] alphaKeys = gradient.alphaKeys;
         alphaKeys[0].alpha = 0;
