@@ -22,7 +22,6 @@ public class Restart : MonoBehaviour
         pauseButton.gameObject.GetComponent<Image>().enabled = true;
         playButton.gameObject.GetComponent<Image>().enabled = false;
         restartButton.gameObject.GetComponent<Image>().enabled = false;
-        Scene scene = SceneManager.GetActiveScene();
         SceneManager.LoadScene("Start");
     }
 }
