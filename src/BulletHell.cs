@@ -13,7 +13,7 @@ public class BulletHell : MonoBehaviour
     [System.Serializable]
     public class Hell
     {
-        public int bulllets_per_array; //article per array
+        public int bullets_per_array;
         [Tooltip("number of arrays")]
         public int total_arrays;
         [Tooltip("spread in degrees")]
@@ -68,14 +68,14 @@ public class BulletHell : MonoBehaviour
         }
     }
 
-    IEnumerator SpawnBarrage(Hell temp)
+    IEnumerator SpawnBarrage(Hell barrage)
     {
-        float angle = temp.array_spread * arrayCount;
+        float angle = barrage.array_spread * arrayCount;
         arrayCount += 1;
-        float spin = temp.spin_speed;
+        float spin = barrage.spin_speed;
         bool flag = true;
         bool mir = Barrages[count].mirror;
-        for (int i = 0; i < temp.bulllets_per_array; i++)
+        for (int i = 0; i < barrage.bullets_per_array; i++)
         {
             angle += spin;
             // Only upward overflow is wrapped. Negative angles pass to Euler as they are.
@@ -84,30 +84,30 @@ public class BulletHell : MonoBehaviour
             // Spin swings back and forth. speed_change is subtracted until spin drops below
             // -max_spin_speed, then added until it passes max_spin_speed. flag starts true, so
             // spin first decreases.
-            if (spin > temp.max_spin_speed)
+            if (spin > barrage.max_spin_speed)
                 flag = true;
-            if (spin < -temp.max_spin_speed)
+            if (spin < -barrage.max_spin_speed)
                 flag = false;
 
             if(!flag)
-                spin += temp.speed_change;
+                spin += barrage.speed_change;
             else
-                spin -= temp.speed_change;
+                spin -= barrage.speed_change;
 
-            Rigidbody2D clone = Instantiate(temp.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle));
+            Rigidbody2D clone = Instantiate(barrage.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle));
             // Degrees to radians. cos/sin already give unit length.
             float radian = (angle / 360f) * 2 * Mathf.PI;
             Vector2 dir = new Vector2(Mathf.Cos(radian), Mathf.Sin(radian));
             dir = dir / dir.magnitude;
-            clone.AddForce(dir * temp.bullet_speed);
+            clone.AddForce(dir * barrage.bullet_speed);
             if (mir)
             {
                 // Mirror adds a second bullet fired the opposite way.
-                Rigidbody2D animate = Instantiate(temp.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle));
-                animate.AddForce(-dir * temp.bullet_speed);
+                Rigidbody2D mirrored = Instantiate(barrage.bullet, (Vector2)transform.position, Quaternion.Euler(0, 0, angle));
+                mirrored.AddForce(-dir * barrage.bullet_speed);
             }
             // Example: a fire_rate of 20 waits 0.05 s between bullets.
-            yield return new WaitForSeconds(1f / temp.fire_rate);
+            yield return new WaitForSeconds(1f / barrage.fire_rate);
         }
     }
 

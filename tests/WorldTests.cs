@@ -82,7 +82,7 @@ public class WorldTests
     {
         Engine.Clear();
         var bullet = Engine.Prefab(Host.Make("BossBullet", "BulletHell").With<Rigidbody2D>().With<BossBullet>(b => b.rb = b.gameObject));
-        var hell = new BulletHell.Hell { bulllets_per_array = 3, total_arrays = 4, array_spread = 90, fire_rate = 20, bullet_speed = 100, waitingTime = 10, mirror = true };
+        var hell = new BulletHell.Hell { bullets_per_array = 3, total_arrays = 4, array_spread = 90, fire_rate = 20, bullet_speed = 100, waitingTime = 10, mirror = true };
         hell.bullet = bullet.GetComponent<Rigidbody2D>();
         var generator = Host.Make("BarrageGenerator").With<BulletHell>(b => b.Barrages = new[] { hell });
         Host.Run(0.2f);
