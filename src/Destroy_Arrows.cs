@@ -11,10 +11,10 @@ public class Destroy_Arrows : MonoBehaviour
     }
     void Update()
     {
-        // Above threshold the sprite hue follows ranbow. Otherwise it is reset to white.
+        // Above threshold the sprite hue follows rainbow. Otherwise it is reset to white.
         if (reference.counter > reference.threshold)
         {
-            Color color = Color.HSVToRGB(reference.ranbow, 1, 1);
+            Color color = Color.HSVToRGB(reference.rainbow, 1, 1);
             gameObject.GetComponent<SpriteRenderer>().color = color;
         }
         else

@@ -30,7 +30,7 @@ public class EnhancedNode : MonoBehaviour
         // threshold still renders white.
         if(reference.counter > reference.threshold)
         {
-            Color c = Color.HSVToRGB(reference.ranbow,1.0f,1.0f);
+            Color c = Color.HSVToRGB(reference.rainbow,1.0f,1.0f);
             GetComponent<SpriteRenderer>().color = c;
         }
         else

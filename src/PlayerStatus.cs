@@ -22,7 +22,7 @@ public class PlayerStatus : MonoBehaviour
     [HideInInspector]
     public int counter;
     [HideInInspector]
-    public float ranbow;
+    public float rainbow;
     [HideInInspector]
     public int threshold;
 
@@ -56,7 +56,7 @@ public class PlayerStatus : MonoBehaviour
         upgrade_s = false;
         invincible = false;
         counter = 0;
-        ranbow = 0f;
+        rainbow = 0f;
         shieldCount = 0;
         previouslv = 1;
         for (int i = 0; i < 3; i++)
@@ -147,10 +147,10 @@ public class PlayerStatus : MonoBehaviour
         }
         // Hue wraps through 0 to 1 about once every 200 frames. It drives all rainbow fever
         // colours.
-        ranbow += 0.005f;
-        if(ranbow > 1)
+        rainbow += 0.005f;
+        if(rainbow > 1)
         {
-            ranbow = 0.0f;
+            rainbow = 0.0f;
         }
     }
 }

@@ -186,7 +186,7 @@ public class Shoot : MonoBehaviour
 
         if(reference.counter > reference.threshold)       // change to magic mode
         {
-            Color color = Color.HSVToRGB(reference.ranbow, 1f, 1f);
+            Color color = Color.HSVToRGB(reference.rainbow, 1f, 1f);
             indicator.GetComponent<Image>().color = color;
             vignette.GetComponent<Image>().color = color;
             GetComponent<TrailRenderer>().enabled = true;

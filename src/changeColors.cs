@@ -15,8 +15,8 @@ public class changeColors : MonoBehaviour
         // When the counter is above the threshold, the text takes the rainbow hue at full
         // saturation and value. Otherwise it is white.
         if(reference.counter > reference.threshold){
-            // HSVToRGB expects the hue "ranbow" in the range 0 to 1.
-            Color newColor = Color.HSVToRGB(reference.ranbow, 1.0f, 1.0f);
+            // HSVToRGB expects the hue "rainbow" in the range 0 to 1.
+            Color newColor = Color.HSVToRGB(reference.rainbow, 1.0f, 1.0f);
             GetComponent<Text>().color = newColor;
         }
         else{
